@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Standard categories of in-app purchase item.
+/// </summary>
+public enum PurchaseType {
+	Consumable,
+	NonConsumable,
+	Subscription,
+}
