@@ -429,7 +429,7 @@ public class CBoard : MonoBehaviour {
 		}
 		
 		string newWord = string.Empty;
-		int blankTiles = Helpers.Texts.CountChar(loc_word, GameConfig.cBlankTile);
+		int blankTiles = wordManager.CountChar(loc_word, GameConfig.cBlankTile);
 		
 		// Blank tiles are resolved by choosing a dictionary word that fits the main word and also
 		// agrees with the letters of up to two cross words.
