@@ -114,9 +114,9 @@ public class GameManager : MonoBehaviour
 		CreatePlayers(GameConfig.iPlayers, GameConfig.isBotPlayer, GameConfig.maxTilesInRack);
 
 		// A saved game's racks and board are filled in by LoadGameState. CreatePlayers skips the
-		// draw from the bag in that case.
+		// draw from the bag in that case. The turn begins once the saved player is known.
 		if (GameConfig.loadGame == true)
-			StartCoroutine(LoadGameState(GameConfig.CurrentGameState));
+			yield return StartCoroutine(LoadGameState(GameConfig.CurrentGameState));
 
 		StartCoroutine(BeginNewTurn(players[cntPlayerIndex]));
 		players[cntPlayerIndex].DraggedTileObj = null;
@@ -223,10 +223,7 @@ public class GameManager : MonoBehaviour
 				ExchangePlayerState(players[cntPlayerIndex]);
 			if (Input.GetKeyUp(KeyCode.P))
 				SkipPlayerTurn(players[cntPlayerIndex]);
-			if (Input.GetKeyUp(KeyCode.Escape))
-				RestartPlacingWord(players[cntPlayerIndex],
-					null);
-			if (Input.GetKeyUp(KeyCode.R))
+			if (Input.GetKeyUp(KeyCode.R) || Input.GetKeyUp(KeyCode.Escape))
 			{
 				RestartPlacingWord(players[cntPlayerIndex],
 					null);

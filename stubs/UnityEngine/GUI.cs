@@ -83,6 +83,8 @@ namespace UnityEngine
         private static int Control(string kind, string text, string state = "")
         {
             int id = next++;
+            if (string.IsNullOrEmpty(text) && current != null && current.name != null)
+                state += " (" + current.name + ")";
             Listing.Add("[" + id + "] " + kind + " " + Quote(text) + state + (enabled ? "" : " (disabled)"));
             return id;
         }
