@@ -60,6 +60,14 @@ public class GameScreenTests
     }
 
     [Fact]
+    public void TileDroppedOnAFilledCellStaysOnTheLastFreeCell()
+    {
+        string output = new Host().Saved(TwoPlayers).Run(Then(Rob, "drag 0 -8.5 0 0", "look"));
+        Assert.Contains("0 . . . . . . . R O B . . . . .", output);
+        Assert.Contains("-1 . . . . . . . B . . . . . . .", output);
+    }
+
+    [Fact]
     public void RightClickReturnsOneTileAndRecallReturnsAll()
     {
         string output = new Host().Run("drag 0 -8.5 0 0", "drag 2 -8.5 1 0", "rclick 1 0", "look", "click 7", "look");

@@ -29,13 +29,13 @@ public class WordServerTests
     }
 
     [Fact]
-    public void WrongHashIsRefused()
+    public async System.Threading.Tasks.Task WrongHashIsRefused()
     {
         using (WordServer server = new WordServer())
         {
             using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
             {
-                var answer = http.GetAsync(server.Url + "/Skript/addword.php?lang=English&word=jibe&hash=0123").Result;
+                var answer = await http.GetAsync(server.Url + "/Skript/addword.php?lang=English&word=jibe&hash=0123");
                 Assert.Equal(403, (int)answer.StatusCode);
             }
             Assert.Equal("", server.List("english", "in.txt"));
