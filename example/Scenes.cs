@@ -4,8 +4,6 @@ using UnityEngine;
 
 static class Scenes
 {
-    static readonly string[] Codes = { "en", "fr", "de", "it", "pt", "es" };
-
     public static void Register()
     {
         Engine.RegisterScene("Intro", Intro);
@@ -84,9 +82,9 @@ static class Scenes
         game.exchangeTilesClip = new AudioClip("exchange");
         game.verifiedWordClip = new AudioClip("verifiedword");
         game.grabTileClip = new AudioClip("grabtile");
-        game.gameOverTex = new Texture2D[Codes.Length];
-        for (int i = 0; i < Codes.Length; i++)
-            game.gameOverTex[i] = new Texture2D("gameover_" + Codes[i]);
+        game.gameOverTex = new Texture2D[LanguageManager.codes.Length];
+        for (int i = 0; i < LanguageManager.codes.Length; i++)
+            game.gameOverTex[i] = new Texture2D("gameover_" + LanguageManager.codes[i]);
 
         GameObject timer = new GameObject("Timer");
         timer.AddComponent<GUIText>();
@@ -97,12 +95,12 @@ static class Scenes
     {
         Navigation();
         GUISettingss settings = new GameObject("Settings").AddComponent<GUISettingss>();
-        settings.dictionaries = new TextAsset[Codes.Length];
-        settings.skinFlags = new GUISkin[Codes.Length];
-        for (int i = 0; i < Codes.Length; i++)
+        settings.dictionaries = new TextAsset[LanguageManager.codes.Length];
+        settings.skinFlags = new GUISkin[LanguageManager.codes.Length];
+        for (int i = 0; i < LanguageManager.codes.Length; i++)
         {
-            settings.dictionaries[i] = Asset("Dictionaries/" + Codes[i]);
-            settings.skinFlags[i] = new GUISkin { name = "flag_" + Codes[i] };
+            settings.dictionaries[i] = Asset("Dictionaries/" + LanguageManager.codes[i]);
+            settings.skinFlags[i] = new GUISkin { name = "flag_" + LanguageManager.codes[i] };
         }
     }
 }
