@@ -163,6 +163,33 @@ public class RulesTests
     }
 
     [Fact]
+    public void RackTilesLaidThisTurnAreNeitherShuffledNorTakenAgain()
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            player.Rack[i] = Tile("rob"[i], 1).gameObject;
+            player.Rack[i].GetComponent<CTile>().IsActiveToDrag = true;
+            player.Rack[i].GetComponent<CTile>().RackIndex = i;
+        }
+        board.SetTileOnBoard(player.GetTileOfLetter('r'), Vector2.zero, placed, player);
+        for (int i = 0; i < 50; i++)
+            player.ShuffleTilesOnRack();
+        Assert.Equal('r', player.Rack[0].GetComponent<CTile>().Letter);
+        Assert.Null(player.GetTileOfLetter('r'));   // no other r and no blank
+    }
+
+    [Fact]
+    public void AbleToBuildWordsTriesEachBoardTileWithItsOwnWords()
+    {
+        GameConfig.botLevel = 2;
+        WordManager words = Words("\nab\ncb\n");
+        player.Rack[0] = Tile('b', 3).gameObject;
+        Commit("a", 7, -7, 0, 0, 1);   // in the corner: no room for "ab"
+        Commit("c", 0, 0, 0, 0, 3);
+        Assert.True(player.IsAbleToBuildWords(words, board));
+    }
+
+    [Fact]
     public void SaveGameStateWritesWhatLoadGameStateReads()
     {
         CPlayer second = new GameObject("Player2").AddComponent<CPlayer>();

@@ -22,7 +22,6 @@ public class GUIInstructions : MonoBehaviour
         {
             isMobile = true;
         }
-        isMobile = true;
         instructions = LanguageManager.GetText("Instructions1");
 
         if (isMobile)

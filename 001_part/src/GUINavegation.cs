@@ -14,6 +14,7 @@ public class GUINavegation : MonoBehaviour
     int maxwidth;
     int maxheight;
     bool isMobile;
+    bool quitting;
 
     public virtual void Start()
     {
@@ -99,6 +100,12 @@ public class GUINavegation : MonoBehaviour
 
     public virtual void OnApplicationQuit()
     {
+        // The first quit is held back to log and save; the Quit that SavePrefs then calls goes through.
+        if (quitting)
+        {
+            return;
+        }
+        quitting = true;
         Application.CancelQuit();
         StartCoroutine(Analytiks.LogEvent("Quit Game"));
         SavePrefs(true);

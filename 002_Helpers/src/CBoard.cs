@@ -499,7 +499,7 @@ public class CBoard : MonoBehaviour {
 			ArrayList searchWords_2 = new ArrayList();
 			ArrayList searchWords_3 = new ArrayList();
 			ArrayList masterArrayList = new ArrayList();
-			int tempPos_11 = 0;
+			int tempPos_11 = -1;
 			int tempPos_12 = 0;
 			int tempPos_2 = 0;
 			int tempPos_3 = 0;
@@ -508,9 +508,8 @@ public class CBoard : MonoBehaviour {
 			{
 				if(tempWord[i] == GameConfig.cBlankTile)
 				{
-					// Records the index of the first and second blank in the main word. A blank at
-					// index 0 leaves tempPos_11 at 0, so a later blank is stored in tempPos_12.
-					if(tempPos_11 == 0)
+					// Records the index of the first and second blank in the main word.
+					if(tempPos_11 == -1)
 						tempPos_11 = i;
 					else
 						tempPos_12 = i;

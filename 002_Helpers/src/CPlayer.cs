@@ -246,7 +246,7 @@ public class CPlayer : MonoBehaviour {
 	/// </summary>
 	public void ShuffleTilesOnRack() {
 		// Swaps each slot with a random slot, which may be the same slot. Pairs with an empty slot
-		// are skipped, and a pair moves only when the random target can still be dragged, so tiles
+		// are skipped, and a pair moves only when both tiles can still be dragged, so tiles
 		// already laid on the board keep their slots.
 		for(int i=0; i < Rack.Length; i++) {
 			int rndIndex = UnityEngine.Random.Range(0, Rack.Length);
@@ -256,7 +256,7 @@ public class CPlayer : MonoBehaviour {
 			CTile firstActiveTile = Rack[i].GetComponent<CTile>();
 			CTile secondActiveTile = Rack[rndIndex].GetComponent<CTile>();
 			
-			if (secondActiveTile.IsActiveToDrag) {
+			if (firstActiveTile.IsActiveToDrag && secondActiveTile.IsActiveToDrag) {
 				// The first tile's index and position are saved before it takes the second's
 				// values; the second tile then takes the saved ones.
 				int firstActiveTileIndexOnRack = firstActiveTile.RackIndex;
@@ -327,9 +327,8 @@ public class CPlayer : MonoBehaviour {
 					return rackTiles[i];
 				}
 			}
-		// Falls back to a blank tile. If no blank is left either, this recurses on the blank
-		// letter forever.
-		return GetTileOfLetter(GameConfig.cBlankTile);
+		// Falls back to a blank tile. If no blank is left either, there is no tile: null.
+		return letter == GameConfig.cBlankTile ? null : GetTileOfLetter(GameConfig.cBlankTile);
 	}
 	
 	/// <summary>
@@ -521,9 +520,6 @@ public class CPlayer : MonoBehaviour {
 		int oldCount = 0;
 		foreach(CTile tile in board.Tiles.Keys) {
 			charCollection.Add(tile.Letter);
-			// A new list is made for each tile. The final loop therefore sees only the last tile's
-			// words, while activeTileCollection counts from the start.
-			wordCollection = new ArrayList();
 			wordManager.AnagramSolver(wordCollection, charCollection, 0, subsWordBegin, lastNode);
 			charCollection.RemoveAt(charCollection.Count-1);
 			oldCount = wordCollection.Count - oldCount;

@@ -5,6 +5,7 @@ using UnityEngine;
 public class GameManager : MonoBehaviour
 {
 	public float exchangeWaitTime = 3.0f;
+	private float exchangeTimeLeft;
 	public float beginTurnWaitTime = 0.5f;
 	public WordManager wordManager;
 	private bool bGameStarted = false;
@@ -223,7 +224,10 @@ public class GameManager : MonoBehaviour
 				ExchangePlayerState(players[cntPlayerIndex]);
 			if (Input.GetKeyUp(KeyCode.P))
 				SkipPlayerTurn(players[cntPlayerIndex]);
-			if (Input.GetKeyUp(KeyCode.R) || Input.GetKeyUp(KeyCode.Escape))
+			if (Input.GetKeyUp(KeyCode.Escape))
+				RestartPlacingWord(players[cntPlayerIndex],
+					null);
+			if (Input.GetKeyUp(KeyCode.R))
 			{
 				RestartPlacingWord(players[cntPlayerIndex],
 					null);
@@ -586,8 +590,8 @@ public class GameManager : MonoBehaviour
 		board.ClearTempTiles();
 		player.TilesPlacedCount = 0;
 		player.SetTilesToDrag(true);
-		// Called before isCntPlayerPlacingWord is set, so it uses the mode the player was in.
-		player.SetTilesToMove(isCntPlayerPlacingWord);
+		// Every tile is back on the rack, so none of them counts as placed this turn.
+		player.SetTilesToMove(false);
 		isCntPlayerPlacingWord = true;
 	}
 	
@@ -613,12 +617,12 @@ public class GameManager : MonoBehaviour
 					MessageDisplayer.DisplayMessage(GameConfig.AllTilesExchangedMsg);
 			}
 		}
-		// Once the whole rack is exchanged, exchangeWaitTime counts down by frame time and the
-		// turn ends when it reaches zero.
+		// Once the whole rack is exchanged, the exchangeWaitTime this exchange began with counts
+		// down by frame time and the turn ends when it reaches zero.
 		if (players[cntPlayerIndex].TilesExchangedCount == GameConfig.maxTilesInRack)
 		{
-			exchangeWaitTime -= Time.deltaTime;
-			if (exchangeWaitTime <= 0.0f)
+			exchangeTimeLeft -= Time.deltaTime;
+			if (exchangeTimeLeft <= 0.0f)
 				EndTurn(player);
 		}
 	}
@@ -727,6 +731,7 @@ public class GameManager : MonoBehaviour
 			player.SetTilesToDrag(false);
 			player.SetTilesToMove(false);
 			tileBag.RandomizeTiles();
+			exchangeTimeLeft = exchangeWaitTime;
 			isCntPlayerExchanging = true;
 			isCntPlayerPlacingWord = false;
 		}

@@ -110,9 +110,10 @@ public class CTrie{
 		for(i = 0; i < letters.Length; i++){
 			InsertNode(ref letters[i]);
 		}
-		// The empty word marks the root as a word end; a trailing empty split entry does exactly
-		// this.
-		cNode.isWordEnd = true;
+		// An empty line, or one with no letter of the alphabet, leaves cNode at the root, which is
+		// no word.
+		if(cNode != root)
+			cNode.isWordEnd = true;
 	}
 	
 	private void InsertNode(ref char letter){
@@ -346,11 +347,11 @@ public class WordManager{
 		if(!downloadDelError){
 			deleteArray = remDic.Split('\n');	
 			foreach(string deleteWord in deleteArray){
-				if(deleteWord != ""){	
-					// A removal only matches when the word is framed by newlines, so the first and
-					// last words of the list can't be removed. CRLF text would also fail to match.
-					string newWordsaux = newWords.Replace("\n" + deleteWord + "\n", "\n");
-					newWords = newWordsaux;
+				if(deleteWord.Trim() != ""){	
+					// A removal matches a whole line. The list is framed by newlines while it is
+					// searched, so its first and last words match too; CR line ends are dropped.
+					string newWordsaux = ("\n" + newWords.Replace("\r", "") + "\n").Replace("\n" + deleteWord.Trim() + "\n", "\n");
+					newWords = newWordsaux.Substring(1, Math.Max(newWordsaux.Length - 2, 0));
 				}
 			}
 		}
@@ -489,8 +490,8 @@ public class WordManager{
 	}
 
 	/// <summary>
-	/// Characters equal to Alphabet[0] are treated as wildcards. Each one is replaced by every
-	/// other letter, and the search recurses while no match is found.
+	/// Characters equal to Alphabet[0] are treated as wildcards. The first one is replaced by every
+	/// other letter, and the search recurses on the later ones while no match is found.
 	/// </summary>
 	public void FindWords(string word, ArrayList wordList){
 		char[] wordArray = word.ToCharArray();
@@ -505,6 +506,8 @@ public class WordManager{
 						FindWords(RewriteWord(wordArray), wordList);
 					}
 				}
+				// The recursion above has filled every later wildcard.
+				return;
 			}
 			i++;
 		}
