@@ -346,14 +346,16 @@ public class WordManager{
 
 		if(!downloadDelError){
 			deleteArray = remDic.Split('\n');	
+			// A removal matches a whole line. The list is framed by newlines while it is searched,
+			// so its first and last words match too; CR line ends are dropped.
+			newWords = "\n" + newWords.Replace("\r", "") + "\n";
 			foreach(string deleteWord in deleteArray){
 				if(deleteWord.Trim() != ""){	
-					// A removal matches a whole line. The list is framed by newlines while it is
-					// searched, so its first and last words match too; CR line ends are dropped.
-					string newWordsaux = ("\n" + newWords.Replace("\r", "") + "\n").Replace("\n" + deleteWord.Trim() + "\n", "\n");
-					newWords = newWordsaux.Substring(1, Math.Max(newWordsaux.Length - 2, 0));
+					string newWordsaux = newWords.Replace("\n" + deleteWord.Trim() + "\n", "\n");
+					newWords = newWordsaux;
 				}
 			}
+			newWords = newWords.Substring(1, Math.Max(newWords.Length - 2, 0));
 		}
 		string newDic = "";
 		if(!downloadAddError)
