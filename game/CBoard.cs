@@ -587,16 +587,16 @@ public class CBoard : MonoBehaviour {
 					masterArrayList = searchWords_1;
 			}
 			
-			string ramd_word = string.Empty;
+			string randomWord = string.Empty;
 			if(masterArrayList.Count > 0)
 			{
 				// The upper bound is exclusive, so with a single candidate index 0 is chosen.
-				int RandomWord = UnityEngine.Random.Range(0, masterArrayList.Count -1);
-				ramd_word = (string) masterArrayList[RandomWord];
+				int randomIndex = UnityEngine.Random.Range(0, masterArrayList.Count -1);
+				randomWord = (string) masterArrayList[randomIndex];
 			}
 			// If no candidate fits, loc_word becomes empty, and the dictionary check below fails
 			// with 6.
-			loc_word = ramd_word;
+			loc_word = randomWord;
 			
 			if(loc_word != string.Empty)
 			{
@@ -624,7 +624,7 @@ public class CBoard : MonoBehaviour {
 						{
 							if(placedTiles[j].BoardCoordinates == new Vector2(x0, i))
 							{
-								placedTiles[j].ChangeLetter(ramd_word[m_pos]);
+								placedTiles[j].ChangeLetter(randomWord[m_pos]);
 							}
 						}
 						m_pos++;
@@ -648,7 +648,7 @@ public class CBoard : MonoBehaviour {
 						{
 							if(placedTiles[j].BoardCoordinates == new Vector2(i, y0))
 							{
-								placedTiles[j].ChangeLetter(ramd_word[m_pos]);
+								placedTiles[j].ChangeLetter(randomWord[m_pos]);
 							}
 						}
 						m_pos++;

@@ -15,13 +15,13 @@ public class CPlayer : MonoBehaviour {
 	/// Pairs a candidate word with the board letter it was built around, so the word can later be
 	/// matched to each board tile that carries that letter.
 	/// </summary>
-	public struct LTPair {public string Word; public char Letter; }
+	public struct LetterToWordPair {public string Word; public char Letter; }
 	/// <summary>
 	/// Candidate bot move. Tile is the board tile the word crosses; it is left unset on the first
 	/// turn. CoordStart and CoordEnd are filled only once a fit is found, and Score only after
 	/// CalculateBotScore.
 	/// </summary>
-	public struct PWStru {public string Word; public CTile Tile; public Vector2 CoordStart; public Vector2 CoordEnd; public int Score; public bool CanBePlaced; }
+	public struct PossibleWord {public string Word; public CTile Tile; public Vector2 CoordStart; public Vector2 CoordEnd; public int Score; public bool CanBePlaced; }
 	#endregion GlobalVars
 	
 	#region InternalVars
@@ -49,8 +49,8 @@ public class CPlayer : MonoBehaviour {
 	
 	bool logSuppressor = false;
 	
-	PWStru possibleWordStruct;
-	LTPair wordLetter;
+	PossibleWord possibleWordStruct;
+	LetterToWordPair wordLetter;
 	#endregion InternalVars
 	
 	#region Accessors
@@ -688,7 +688,7 @@ public class CPlayer : MonoBehaviour {
 			}
 			//Pegou a palavra, seu ultimo valor na lita letterCollection cria-se possibleWord Struct para essa palavra
 			//associando CTile ja que agora conhecemos a letra
-			foreach(LTPair ltp in letterCollection) {
+			foreach(LetterToWordPair ltp in letterCollection) {
 				// One candidate for every board tile whose letter matches, giving each placement
 				// its own crossing point.
 				foreach(CTile boardTile in board.Tiles.Keys) {
@@ -711,15 +711,15 @@ public class CPlayer : MonoBehaviour {
 	/// New verifies the bot move.
 	/// </summary>
 	/// <param name="possibleWordStruct">
-	/// A <see cref="PWStru"/>
+	/// A <see cref="PossibleWord"/>
 	/// </param>
 	/// <param name="board">
 	/// A <see cref="CBoard"/>
 	/// </param>
 	/// <returns>
-	/// A <see cref="PWStru"/>
+	/// A <see cref="PossibleWord"/>
 	/// </returns>
-	public PWStru NewVerifyBotMove(PWStru possibleWordStruct, CBoard board) {
+	public PossibleWord NewVerifyBotMove(PossibleWord possibleWordStruct, CBoard board) {
 		string word = possibleWordStruct.Word;
 		char tileLetter;
 		Vector2 coordinates;
@@ -802,15 +802,15 @@ public class CPlayer : MonoBehaviour {
 	/// Calculates the bot score.
 	/// </summary>
 	/// <param name="a">
-	/// A <see cref="PWStru"/>
+	/// A <see cref="PossibleWord"/>
 	/// </param>
 	/// <param name="board">
 	/// A <see cref="CBoard"/>
 	/// </param>
 	/// <returns>
-	/// A <see cref="PWStru"/>
+	/// A <see cref="PossibleWord"/>
 	/// </returns>
-	public PWStru CalculateBotScore(PWStru a, CBoard board) {
+	public PossibleWord CalculateBotScore(PossibleWord a, CBoard board) {
 		string _word = a.Word; 
 		float coord_x = a.CoordStart.x;
 		float coord_y = a.CoordStart.y;
@@ -864,10 +864,10 @@ public class CPlayer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Boots the set tiles on board.
+	/// Sets the bot player tiles on board.
 	/// </summary>
 	/// <param name="selectedWord">
-	/// A <see cref="PWStru"/>
+	/// A <see cref="PossibleWord"/>
 	/// </param>
 	/// <param name="board">
 	/// A <see cref="CBoard"/>
@@ -878,7 +878,7 @@ public class CPlayer : MonoBehaviour {
 	/// <returns>
 	/// A <see cref="System.Boolean"/>
 	/// </returns>
-	public bool BootSetTilesOnBoard(PWStru selectedWord, CBoard board, CTile[] placedTiles) {
+	public bool BotSetTilesOnBoard(PossibleWord selectedWord, CBoard board, CTile[] placedTiles) {
 		string word = selectedWord.Word;
 		Vector2 coordinates = selectedWord.CoordStart;
 		float coord_x = selectedWord.CoordStart.x;
@@ -935,8 +935,8 @@ public class CPlayer : MonoBehaviour {
 		BuildWordList(wordManager, board, allPossibleWordList);
 
 		//Faz o blocking das palavras invalidas
-		foreach (PWStru word in allPossibleWordList) {
-			PWStru tempWord = NewVerifyBotMove(word, board);
+		foreach (PossibleWord word in allPossibleWordList) {
+			PossibleWord tempWord = NewVerifyBotMove(word, board);
 			if(tempWord.CanBePlaced)
 				validWordList.Add(tempWord);
 		}
@@ -944,8 +944,8 @@ public class CPlayer : MonoBehaviour {
 		allPossibleWordList.Clear();
 		
 		//Calcula o score de todas validas
-		foreach(PWStru word in validWordList) {
-			PWStru tempWord = CalculateBotScore(word, board);
+		foreach(PossibleWord word in validWordList) {
+			PossibleWord tempWord = CalculateBotScore(word, board);
 			priorityWordList.Add(tempWord);
 		}
 		
@@ -956,7 +956,7 @@ public class CPlayer : MonoBehaviour {
 		int minValue = 10000;
 		
 		//Determina o max de todos scores e o menor
-		foreach(PWStru test in priorityWordList) {
+		foreach(PossibleWord test in priorityWordList) {
 			if(maxValue < test.Score)
 				maxValue = test.Score;
 			if(minValue > test.Score)
@@ -964,7 +964,7 @@ public class CPlayer : MonoBehaviour {
 		}
 
 		if(GameConfig.botLevel == 2) {
-			foreach(PWStru test in priorityWordList) {
+			foreach(PossibleWord test in priorityWordList) {
 				if(test.Score == maxValue) {
 					bestCategoryWordList.Add(test);
 					break;
@@ -972,14 +972,14 @@ public class CPlayer : MonoBehaviour {
 					
 			}
 		}else if(GameConfig.botLevel == 1) {
-			foreach(PWStru test in priorityWordList) {
+			foreach(PossibleWord test in priorityWordList) {
 				if(test.Score < 20 && test.Score > 10) {
 					bestCategoryWordList.Add(test);        
 					break;
 				}
 			}
 		} else {
-			foreach(PWStru test in priorityWordList) {
+			foreach(PossibleWord test in priorityWordList) {
 				if(test.Score <= 10) {
 					bestCategoryWordList.Add(test);
 					break;
@@ -994,9 +994,9 @@ public class CPlayer : MonoBehaviour {
 			// bag is empty.
 			ExchangeBotPlayerTiles(bag, maxTilesInRack, player);
 		}else {
-			PWStru selectedWord = (PWStru)bestCategoryWordList[0];
+			PossibleWord selectedWord = (PossibleWord)bestCategoryWordList[0];
 	
-			botMoved = BootSetTilesOnBoard(selectedWord, board, placedTiles);
+			botMoved = BotSetTilesOnBoard(selectedWord, board, placedTiles);
 	
 			if(botMoved) {
 				iTurnsSkipped = 0; /*RESETA A QUANTIDADE DE PASSADAS*/

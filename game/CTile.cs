@@ -54,7 +54,7 @@ public class CTile : MonoBehaviour {
 		set { iRackIndex = value; }
 	}
 	
-	public float TranslationCoefficiet {
+	public float TranslationCoefficient {
 		get { return fKt; }
 		set { fKt = value; }
 	}

@@ -214,7 +214,7 @@ public class CTileBag : MonoBehaviour {
   public void SetTilesTranslationIndex(float Kt) {
     foreach (GameObject tile in tiles) {
       // Applies to drawn tiles as well as those still in the bag.
-      tile.GetComponent<CTile>().TranslationCoefficiet = Kt;
+      tile.GetComponent<CTile>().TranslationCoefficient = Kt;
     }
   }
 }

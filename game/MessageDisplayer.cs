@@ -77,10 +77,10 @@ public class MessageDisplayer : MonoBehaviour {
 		}
 		if(GameConfig.showMessages){
 			mystyle.wordWrap = true;
-			Vector2 sz11 = mystyle.CalcSize(new GUIContent(messagesText));
+			Vector2 textSize = mystyle.CalcSize(new GUIContent(messagesText));
 			GUI.skin = skinrest;
 			// Text taller than 500 px switches to the second skin.
-			if(sz11.y > 500)
+			if(textSize.y > 500)
 			{
 				GUI.skin = skinrest2;
 			}
