@@ -888,8 +888,7 @@ public class CPlayer : MonoBehaviour {
 			foreach(char _char in word) {
 				// The check is made on coordinates before they advance, so the first cell is the
 				// start cell.
-				bool checker = board.ContainsPlacedTileAt(coordinates);
-				if(!checker) {
+				if(!board.ContainsPlacedTileAt(coordinates)) {
 					board.SetTileOnBoard(GetTileOfLetter(_char), coordinates, placedTiles, this);
 				}
 				coord_y -= 1;
@@ -897,8 +896,7 @@ public class CPlayer : MonoBehaviour {
 			}
 		} else {
 			foreach(char _char in word) {
-				bool checker = board.ContainsPlacedTileAt(coordinates);
-				if(!checker) {
+				if(!board.ContainsPlacedTileAt(coordinates)) {
 					board.SetTileOnBoard(GetTileOfLetter(_char), coordinates, placedTiles, this);
 				}
 				coord_x += 1;

@@ -156,7 +156,7 @@ public class CTileBag : MonoBehaviour {
 			CTile t = tiles [i].GetComponent<CTile> ();
 			if (t.IsTakenFromBag == false) {
 				t.IsTakenFromBag = true;
-				return tiles [i] as GameObject;
+				return tiles[i];
 			}
 		}
 		return null;
@@ -174,7 +174,7 @@ public class CTileBag : MonoBehaviour {
       // none remains.
       if (t.Letter == letter && t.IsTakenFromBag == false) {
         t.IsTakenFromBag = true;
-        return tiles[i] as GameObject;
+        return tiles[i];
       }
     }
     return null;

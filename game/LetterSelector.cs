@@ -45,7 +45,7 @@ public class LetterSelector : MonoBehaviour {
 			// Each letter button is 60 px tall, so 26 letters need a 1560 px column that scrolls.
 			groupHeight = letters.Length*60;
 			string label = "";
-			groupOffset = GUI.VerticalScrollbar(new Rect((float)maxwidth-25, 0, 30, (float)maxheight), groupOffset, 10.0f, 0.0f, groupHeight - (float)maxheight + 10.0f);
+			groupOffset = GUI.VerticalScrollbar(new Rect(maxwidth-25, 0, 30, maxheight), groupOffset, 10.0f, 0.0f, groupHeight - maxheight + 10.0f);
 			GUI.BeginGroup (new Rect (maxwidth-100, 0-groupOffset, 100, groupHeight));
 			for(int i = 0 ; i < letters.Length ; i++){
 				GUI.skin = skinMiddle;
@@ -65,7 +65,7 @@ public class LetterSelector : MonoBehaviour {
 			GUI.skin = skinRest;
 			// The scrollbar is drawn a second time after the skin is reset, so it shows in
 			// skinRest.
-			GUI.VerticalScrollbar(new Rect((float)maxwidth-25, 0, 30, (float)maxheight), groupOffset, 10.0f, 0.0f, groupHeight - (float)maxheight + 10.0f);
+			GUI.VerticalScrollbar(new Rect(maxwidth-25, 0, 30, maxheight), groupOffset, 10.0f, 0.0f, groupHeight - maxheight + 10.0f);
 			groupOffset = groupOffset - Input.GetAxis("Mouse ScrollWheel")*10.0f;
 		}
 	}

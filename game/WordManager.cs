@@ -351,8 +351,7 @@ public class WordManager{
 			newWords = "\n" + newWords.Replace("\r", "") + "\n";
 			foreach(string deleteWord in deleteArray){
 				if(deleteWord.Trim() != ""){	
-					string newWordsaux = newWords.Replace("\n" + deleteWord.Trim() + "\n", "\n");
-					newWords = newWordsaux;
+					newWords = newWords.Replace("\n" + deleteWord.Trim() + "\n", "\n");
 				}
 			}
 			newWords = newWords.Substring(1, Math.Max(newWords.Length - 2, 0));
