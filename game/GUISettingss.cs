@@ -58,7 +58,7 @@ public class GUISettingss : MonoBehaviour
             isMobile = true;
         }
         
-        for (int i = 0; i < 6; i += 1)
+        for (int i = 0; i < langs.Length; i += 1)
         {
             if (GameConfig.lang == langs[i])
             {

@@ -326,10 +326,10 @@ public class GameManager : MonoBehaviour
 	private void initWildCardConversion() {
 		wildCardsToConvert = 0;
 		if (WildCard1 != null) {
-			WildCard1.ChangeLetter('?');
+			WildCard1.ChangeLetter(GameConfig.cBlankTile);
 			WildCard1 = null;
 			if (WildCard2 != null) {
-				WildCard2.ChangeLetter('?');
+				WildCard2.ChangeLetter(GameConfig.cBlankTile);
 				WildCard2 = null;
 			}
 		}
@@ -341,13 +341,13 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	private void OnGUI()
 	{
-		if (Screen.width < 1280 || isMobile == true)
+		if (Screen.width < GUISettingss.widthLimit || isMobile == true)
 		{
 			GUI.matrix = Matrix4x4.TRS(Vector3.zero,
 				Quaternion.AngleAxis(0, new Vector3(0, 1, 0)),
-				new Vector3(1f * Screen.width / 1280, 1f * Screen.width / 1280, 1));
-			maxwidth = 1280.0f;
-			maxheight = (1280 * Screen.height / Screen.width);
+				new Vector3(1f * Screen.width / GUISettingss.widthLimit, 1f * Screen.width / GUISettingss.widthLimit, 1));
+			maxwidth = GUISettingss.widthLimit;
+			maxheight = (GUISettingss.widthLimit * Screen.height / Screen.width);
 		}
 		else
 		{

@@ -28,13 +28,13 @@ public class LetterSelector : MonoBehaviour {
 		if(showSelector){
 
 				
-			if(Screen.width < 1280)
+			if(Screen.width < GUISettingss.widthLimit)
 			{
 				// Below 1280 px the GUI is drawn against a virtual width of 1280 and scaled down
 				// uniformly; maxheight keeps the screen's aspect ratio, e.g. 640x480 gives 960.
-				GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.AngleAxis (0f, new Vector3 (0, 1, 0)), new Vector3 (1.0f * Screen.width / 1280, 1.0f * Screen.width / 1280, 1.0f));
-				maxwidth = 1280;
-				maxheight = 1280*Screen.height/Screen.width;
+				GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.AngleAxis (0f, new Vector3 (0, 1, 0)), new Vector3 (1.0f * Screen.width / GUISettingss.widthLimit, 1.0f * Screen.width / GUISettingss.widthLimit, 1.0f));
+				maxwidth = GUISettingss.widthLimit;
+				maxheight = GUISettingss.widthLimit*Screen.height/Screen.width;
 			}
 			else
 			{

@@ -66,10 +66,10 @@ public class MessageDisplayer : MonoBehaviour {
 
 	void OnGUI () {
 				
-		if(Screen.width < 1280 || isMobile)
+		if(Screen.width < GUISettingss.widthLimit || isMobile)
 		{
-			GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.AngleAxis (0f, new Vector3 (0, 1, 0)), new Vector3 (1.0f * Screen.width / 1280, 1.0f * Screen.width / 1280, 1.0f));
-			maxheight = 1280*Screen.height/Screen.width;
+			GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.AngleAxis (0f, new Vector3 (0, 1, 0)), new Vector3 (1.0f * Screen.width / GUISettingss.widthLimit, 1.0f * Screen.width / GUISettingss.widthLimit, 1.0f));
+			maxheight = GUISettingss.widthLimit*Screen.height/Screen.width;
 		}
 		else
 		{
