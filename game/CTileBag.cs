@@ -211,7 +211,7 @@ public class CTileBag : MonoBehaviour {
   /// Sets the translation coefficient of the tiles.
   /// </summary>
   /// <param name="Kt"> Translation coefficient.</param>
-  public void SetTilesTranslationIndex(float Kt) {
+  public void SetTilesTranslationCoefficient(float Kt) {
     foreach (GameObject tile in tiles) {
       // Applies to drawn tiles as well as those still in the bag.
       tile.GetComponent<CTile>().TranslationCoefficient = Kt;

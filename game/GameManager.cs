@@ -439,7 +439,7 @@ public class GameManager : MonoBehaviour
 		while (!WordManager.dictdone)
 			yield return null;
 		tileBag.CreateSet(wordManager.TrieDictionary.Alphabet);
-		tileBag.SetTilesTranslationIndex(tileTranslationCoefficient);
+		tileBag.SetTilesTranslationCoefficient(tileTranslationCoefficient);
 		tileBag.RandomizeTiles();
 	}
 
